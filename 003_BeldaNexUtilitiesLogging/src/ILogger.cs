@@ -1,0 +1,17 @@
+using System;
+
+public enum EntryType { Minor, Major}
+
+namespace BeldaNex.Utilities.Logging
+{
+    /// <summary>
+    /// Each call writes one message, tagged with its EntryType.
+    /// </summary>
+    public interface ILogger
+    {
+        void Write(Exception e, EntryType t);
+        void Write(string message, EntryType t);
+    }
+
+   
+}
