@@ -1,6 +1,6 @@
 using System;
 
-public enum EntryType { Minor, Major}
+public enum EntryType { Minor, Major, General, Error, Information, Fatal }
 
 namespace BeldaNex.Utilities.Logging
 {

@@ -480,9 +480,9 @@ namespace BeldaNex.Utilities.WordManagement
             }
             catch (Exception e)
             {
-                // An open failure is logged at Info level, unlike the other failures, which are
+                // An open failure is logged at Information level, unlike the other failures, which are
                 // logged as errors.
-                LogError(e, EntryType.Info);
+                LogError(e, EntryType.Information);
             }
             return retVal;
         }
