@@ -279,7 +279,7 @@ namespace BeldaNex.Services.ESignature {
                 foreach( JobState jState in selectedItems ) {
                     string filepath = System.IO.Path.Combine( directory, jState.Filename );
                     if( File.Exists( filepath ) ) {
-                        using( WordEditor wordEditor = new WordEditor( true, WordOpenMode.none, null ) ) {
+                        using( WordEditor wordEditor = new WordEditor( true, WordOpenMode.Single, null ) ) {
                             // All broadcast loggers, this form included, are attached, so Word
                             // editing errors also appear as balloons.
                             foreach( ILogger logger in BroadcastLogger.Loggers ) {
@@ -558,6 +558,11 @@ namespace BeldaNex.Services.ESignature {
         /// the next cycle.
         /// </summary>
         private void CountdownEnded( object sender, CountdownEndedEventArgs e ) {
+            // The countdown ends on a thread-pool thread; the sync runs on the UI thread.
+            if( InvokeRequired ) {
+                Invoke( new CountdownEndedHandler( CountdownEnded ), new object[] { sender, e } );
+                return;
+            }
             EndCountdown();
             PerformSync();
             BeginCountdown();

@@ -44,6 +44,18 @@ namespace BeldaNex.Services.ESignature
         }
 
         /// <summary>
+        /// A job state for a document in the jobs folder: its name without extension and its file
+        /// name.
+        /// </summary>
+        public static JobState Create(string path)
+        {
+            JobState state = new JobState();
+            state.JobName = System.IO.Path.GetFileNameWithoutExtension(path);
+            state.Filename = System.IO.Path.GetFileName(path);
+            return state;
+        }
+
+        /// <summary>
         /// Two jobs are equal when their JobId matches, and no other field is compared.
         /// AddListRange depends on this through Contains.
         /// </summary>

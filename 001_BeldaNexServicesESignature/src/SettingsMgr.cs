@@ -34,6 +34,7 @@ namespace BeldaNex.Services.ESignature
         /// </summary>
         private long intervalTicks = new TimeSpan(0,1,0,0).Ticks;
         private string sigBookmark = "";
+        private string jobsFolder = "";
 
         /// <summary>
         /// XmlSerializer needs this parameterless constructor. Other code gets instances through
@@ -100,6 +101,12 @@ namespace BeldaNex.Services.ESignature
         {
             get { return userList; }
             set { userList = value; }
+        }
+
+        public string JobsFolder
+        {
+            get { return jobsFolder; }
+            set { jobsFolder = value; }
         }
  
         #endregion
