@@ -346,8 +346,11 @@ namespace BeldaNex.Services.ESignature {
                                 MessageBox.Show( "The user id provided did not that of the currently authenticated user.", Text );
                             } // End if we know who it is
                         } else {
+                            // The whole result, rejection comments included, goes on each job.
                             JobStateList jStateList = JobStateList.Load();
-                            jStateList.UpdateSignatures( jobIds.ToArray(), result.Signature, result.Approval );
+                            foreach( JobState jState in selectedItems ) {
+                                jStateList.UpdateSignature( jState.JobName, result );
+                            }
                             jStateList.Save();
                             shown = true;
                         }
@@ -683,6 +686,8 @@ namespace BeldaNex.Services.ESignature {
         protected override void Dispose( bool disposing ) {
             if( disposing && ( components != null ) ) {
                 components.Dispose();
+                // Mono's NotifyIcon does not join the container it is given.
+                notifyIcon1.Dispose();
             }
             base.Dispose( disposing );
         }

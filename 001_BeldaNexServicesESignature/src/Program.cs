@@ -17,7 +17,11 @@ namespace BeldaNex.Services.ESignature
 
             FormMain main = new FormMain();
             main.Visible = false;
-            Application.Run(main);
+            // Application.Run(main) would show the form: it stays hidden behind the tray icon until
+            // View Job List, with its handle made so that timer threads can marshal onto it.
+            IntPtr handle = main.Handle;
+            Application.Run();
+            main.Dispose();
         }
     }
 }

@@ -117,6 +117,7 @@ namespace Infragistics.Win.UltraWinListView
         private Dictionary<string, UltraListViewSubItem> subItems = new Dictionary<string, UltraListViewSubItem>();
         private UltraListViewGroup group;
         internal ListViewItem Item = new ListViewItem();
+        internal bool StateSet;
 
         internal UltraListViewItem(UltraListView owner, string key)
         {
@@ -149,6 +150,7 @@ namespace Infragistics.Win.UltraWinListView
             set
             {
                 checkState = value;
+                StateSet = true;
                 owner.ShowCheck(this);
             }
         }
@@ -226,6 +228,7 @@ namespace Infragistics.Win.UltraWinListView
             items = new UltraListViewItemsCollection(this);
             listView.Dock = DockStyle.Fill;
             listView.ItemCheck += new ItemCheckEventHandler(listView_ItemCheck);
+            listView.ItemChecked += new ItemCheckedEventHandler(listView_ItemChecked);
             Controls.Add(listView);
         }
 
@@ -318,12 +321,23 @@ namespace Infragistics.Win.UltraWinListView
             if (showingCheck)
                 return;
             UltraListViewItem item = items.Find(delegate(UltraListViewItem i) { return i.Item == listView.Items[e.Index]; });
-            CheckState before = item.CheckState;
+            item.StateSet = false;
             if (ItemCheckStateChanging != null)
                 ItemCheckStateChanging(this, new ItemCheckStateChangingEventArgs(item));
-            if (item.CheckState == before)
+            if (!item.StateSet)
                 item.checkState = e.NewValue;
             e.NewValue = item.CheckState == CheckState.Checked ? CheckState.Checked : CheckState.Unchecked;
+        }
+
+        /// <summary>
+        /// Shows the item's state again where the ListView took the user's change anyway (Mono's
+        /// ListView does not honour a changed NewValue).
+        /// </summary>
+        private void listView_ItemChecked(object sender, ItemCheckedEventArgs e)
+        {
+            UltraListViewItem item = items.Find(delegate(UltraListViewItem i) { return i.Item == e.Item; });
+            if (!showingCheck && item != null && e.Item.Checked != (item.CheckState == CheckState.Checked))
+                ShowCheck(item);
         }
     }
 }

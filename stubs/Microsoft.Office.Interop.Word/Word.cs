@@ -341,6 +341,10 @@ namespace Microsoft.Office.Interop.Word
             box.Text = text;
             box.TextChanged += new EventHandler(BoxChanged);
             window.Controls.Add(box);
+            Form shown = window;
+            MenuStrip menu = new MenuStrip();
+            menu.Items.Add(new ToolStripMenuItem("Close", null, delegate { shown.Close(); }));
+            window.Controls.Add(menu);
             window.FormClosing += new FormClosingEventHandler(WindowClosing);
             ShowProtection();
             window.Show();
