@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using BeldaNex.Patterns.Command;
+using BeldaNex.Services.ESignature;
 using BeldaNex.Utilities.Logging;
 using Xunit;
 
@@ -28,6 +29,35 @@ namespace BeldaNex.ESignature.Tests
             string path = Path.Combine(folder, name);
             File.WriteAllText(path, content);
             return path;
+        }
+    }
+
+    static class TestSettings
+    {
+        /// <summary>
+        /// Stores these users with a fresh local directory and the signature at the end; returns
+        /// the local directory.
+        /// </summary>
+        public static string Reset(params ESignUser[] users)
+        {
+            string local = TestFiles.Folder();
+            using (SettingsMgr settings = SettingsMgr.Load())
+            {
+                settings.LocalDirectory = local;
+                settings.Users.Clear();
+                settings.Users.AddRange(users);
+                settings.SignatureLocation = SignatureLocations.end;
+            }
+            return local;
+        }
+
+        public static ESignUser User(string name, string userId, int objectId)
+        {
+            ESignUser user = new ESignUser();
+            user.Name = name;
+            user.UserId = userId;
+            user.ObjectId = objectId;
+            return user;
         }
     }
 
