@@ -425,11 +425,13 @@ namespace BeldaNex.Services.ESignature {
                     "Sync Time: {0}",
                     countdown.EndingTime
                 );
-                notifyIcon1.Text = string.Format(
+                string toolTip = string.Format(
                     "{0}\n{1}",
                     toolTipDisplay,
                     toolTipDisplay2
                 );
+                // A tray icon's text holds at most 63 characters.
+                notifyIcon1.Text = toolTip.Substring( 0, Math.Min( toolTip.Length, 63 ) );
             }
         } // End SetIconText()
         /// <summary>
