@@ -67,11 +67,18 @@ namespace BeldaNex.Services.ESignature
             //load the new list
             JobStateList newJobs;
 
-            newJobs = SyncUsers(this.userList);
+            try
+            {
+                newJobs = SyncUsers(this.userList);
 
-            currentJobStates = MergeLists(current, newJobs);
+                currentJobStates = MergeLists(current, newJobs);
 
-            currentJobStates.Save();
+                currentJobStates.Save();
+            }
+            catch (Exception ex)
+            {
+                BroadcastLogger.Broadcast(ex, EntryType.Error);
+            }
         }
 
         private void SynchronizeDocuments()
@@ -212,7 +219,7 @@ namespace BeldaNex.Services.ESignature
         #region SyncUsers
         /// <summary>
         /// Fetches each user's pending jobs from the server and joins them into one list. A failing
-        /// call for any user stops the whole sync.
+        /// call for any user throws, so no list is merged and no documents are synchronized.
         /// </summary>
         private JobStateList SyncUsers(ESignUserList users)
         {

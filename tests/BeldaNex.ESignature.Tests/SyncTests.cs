@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using BeldaNex.Services.ESignature;
 using BeldaNex.Utilities.Encryption;
+using BeldaNex.Utilities.Logging;
 using ESignJobServer;
 using Xunit;
 
@@ -149,16 +150,26 @@ namespace BeldaNex.ESignature.Tests
         }
 
         [Fact]
-        public void FailingServiceCallIsLoggedAndStopsTheSync()
+        public void FailingServiceCallIsReportedAndTheSyncEndsWithoutChanges()
         {
+            Synchronize();
+            byte[] before = File.ReadAllBytes(Path.Combine(local, "doclist.xml"));
             RecordingLogger logger = new RecordingLogger();
-            ESignService.AttachLogger(logger);
+            BroadcastLogger.Add(logger);
             server.Stop();
 
-            Assert.ThrowsAny<WebException>(() => Synchronize());
+            try
+            {
+                Synchronize();
+            }
+            finally
+            {
+                BroadcastLogger.Loggers.Remove(logger);
+            }
 
-            Assert.StartsWith("Error: ", Assert.Single(logger.Lines));
-            Assert.Empty(JobStateList.Load());
+            Assert.Equal(2, logger.Lines.Count);
+            Assert.StartsWith("Error: There was an error synchronizing data with the server", logger.Lines[1]);
+            Assert.Equal(before, File.ReadAllBytes(Path.Combine(local, "doclist.xml")));
         }
     }
 }
