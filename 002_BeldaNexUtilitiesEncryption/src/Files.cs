@@ -75,7 +75,7 @@ namespace BeldaNex.Utilities.Encryption {
             bool success = false;
             try
             {
-                fs = new FileStream(filepath, FileMode.Create);
+                fs = new FileStream(filepath + ".tmp", FileMode.Create);
                 fs.Write(content, 0, content.Length);
                 fs.Flush();
                 success = File.Exists(filepath);
@@ -86,6 +86,8 @@ namespace BeldaNex.Utilities.Encryption {
                     fs.Close();
             }
             fs = null;
+            // Only a complete write replaces the file, so a failed one leaves it as it was.
+            File.Replace(filepath + ".tmp", filepath, null);
             return success;
         }
 
@@ -97,7 +99,7 @@ namespace BeldaNex.Utilities.Encryption {
             try
             {
                 byte[] sig = Create16BitArray(encSignature);
-                fs = new FileStream(filepath, FileMode.Create);
+                fs = new FileStream(filepath + ".tmp", FileMode.Create);
                 bw = new BinaryWriter(fs);
                 bw.Write(content);
                 bw.Write(sig);
@@ -109,6 +111,8 @@ namespace BeldaNex.Utilities.Encryption {
                 if (bw != null)
                     bw.Close();
             }
+            // Only a complete write replaces the file, so a failed one leaves it as it was.
+            File.Replace(filepath + ".tmp", filepath, null);
             return success;
         }
 
