@@ -100,6 +100,8 @@ namespace BeldaNex.Utilities.Timers
 		{
 			// The target is recomputed on every Start, so each run aims at the next occurrence.
 			endTime = CalculateNext();
+			// A timer still running from an earlier Start is stopped first.
+			((ICountdown)this).Stop();
 			timer = new Timer(1000);
 			timer.Elapsed += new ElapsedEventHandler(TimerElapsed);
 			isRunning = true;

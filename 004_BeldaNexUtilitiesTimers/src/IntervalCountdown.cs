@@ -99,8 +99,8 @@ namespace BeldaNex.Utilities.Timers
 		{
 			// The end is fixed here, so ticks measure against the clock and do not drift.
 			endTime = DateTime.Now.Add(currentSpan);
-			// A fresh timer per Start; calling Start twice without Stop leaves the first timer
-			// running.
+			// A fresh timer per Start; a timer still running from an earlier Start is stopped first.
+			((ICountdown)this).Stop();
 			timer = new Timer(1000);
 			timer.Elapsed += new ElapsedEventHandler(TimerElapsed);
 			isRunning = true;
