@@ -96,9 +96,8 @@ namespace BeldaNex.Utilities.WordManagement
             get
             {
                 int retVal = 0;
-                // A bookmark starting at position 0 reports a length of 0 here even when End is
-                // greater, and so does any range where End does not exceed Start.
-                if (Start > 0 && (End > Start))
+                // A range where End does not exceed Start reports a length of 0.
+                if (Start >= 0 && (End > Start))
                 {
                     // For example Start 10 and End 25 give a length of 15 characters.
                     retVal = End - Start;

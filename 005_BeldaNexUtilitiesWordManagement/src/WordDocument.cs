@@ -22,7 +22,7 @@ namespace BeldaNex.Utilities.WordManagement
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Fullname.GetHashCode();
         }
 
         /// <summary>
@@ -31,9 +31,11 @@ namespace BeldaNex.Utilities.WordManagement
         /// </summary>
         public override bool Equals(object obj)
         {
-            WordDocument doc = (WordDocument)obj;
+            WordDocument doc = obj as WordDocument;
 
-            if (object.ReferenceEquals(doc.Instance, Instance))
+            if (doc == null)
+                return false;
+            else if (object.ReferenceEquals(doc.Instance, Instance))
                 return true;
             else
                 return IsEqualTo(doc, this);

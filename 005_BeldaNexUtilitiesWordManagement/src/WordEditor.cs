@@ -229,9 +229,7 @@ namespace BeldaNex.Utilities.WordManagement
                 LogError("No active document exists.");
                 return "";
             }
-            // This returns the active document's text; the index argument is not used in choosing
-            // the document.
-            return ((Word._Document)application.ActiveDocument).Content.Text;
+            return ((Word._Document)documentList[index].Instance).Content.Text;
         }
         /// <summary>
         /// Method to retrieve the content of the document into a string starting at

@@ -323,6 +323,11 @@ namespace BeldaNex.Utilities.WordManagement
 
                     application.Quit(ref save, ref missingValue, ref missingValue);
                 }
+                else
+                {
+                    // Word is quit as well when the document failed to open.
+                    application.Quit(ref missingValue, ref missingValue, ref missingValue);
+                }
 
                 // Re-encryption runs after Quit so that Word no longer holds the file.
                 if (encryptionEnabled && !string.IsNullOrEmpty(password))

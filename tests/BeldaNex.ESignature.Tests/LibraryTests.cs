@@ -165,5 +165,17 @@ namespace BeldaNex.ESignature.Tests
             }
             Assert.Equal("Report approved", File.ReadAllText(path));
         }
+
+        [Fact]
+        public void WordEditorReadsTheDocumentAtTheGivenIndex()
+        {
+            using (WordEditor editor = new WordEditor(true, WordOpenMode.Multiple, null))
+            {
+                Assert.True(editor.OpenForEdit(TestFiles.Create("First")));
+                Assert.True(editor.OpenForEdit(TestFiles.Create("Second")));
+
+                Assert.Equal("First\r", editor.GetAllContent(0));
+            }
+        }
     }
 }
