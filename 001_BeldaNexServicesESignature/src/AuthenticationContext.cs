@@ -14,7 +14,8 @@ namespace BeldaNex.Services.ESignature
         {
             set
             {
-                if (value != ESignUser.Empty)
+                // Empty is a new instance on each call, so it is recognised by its blank user id.
+                if (value.UserId != ESignUser.Empty.UserId)
                 {
                     _exists = true;
                     _authenticationTime = DateTime.Now;

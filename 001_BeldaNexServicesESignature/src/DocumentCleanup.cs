@@ -144,9 +144,10 @@ namespace BeldaNex.Services.ESignature
             }
 
             //Only sign if the signature does not exist...
+            bool written = false;
             if (bookmarkOne.Exists && !isSigned)
             {
-                manager.InsertText(signature, "ESignature1");
+                written = manager.InsertText(signature, "ESignature1");
             }
             else if (!bookmarkTwo.Exists)
             {
@@ -154,10 +155,10 @@ namespace BeldaNex.Services.ESignature
             }
             else
             {
-                manager.InsertText(signature, "ESignature2");
+                written = manager.InsertText(signature, "ESignature2");
             }
 
-            return true;
+            return written;
         }
 
         public void Execute(params object[] parameters)
@@ -171,9 +172,13 @@ namespace BeldaNex.Services.ESignature
 
             if (jstate != null)
             {
-                if (jstate.Signature == SignatureResult.Signed)
+                // A document that could not be signed is not left marked as signed, so it is not
+                // uploaded as signed.
+                if (jstate.Signature == SignatureResult.Signed &&
+                    !SignAndProtect(path, jstate, AuthenticationContext.Current))
                 {
-                    SignAndProtect(path, jstate, AuthenticationContext.Current);
+                    jstate.Signature = SignatureResult.None;
+                    sList.Save();
                 }
 
                 EncryptFile(path, jstate);

@@ -186,8 +186,8 @@ namespace BeldaNex.Services.ESignature {
         }
         private void ConfigureCountdown() {
             // countdown stays null when there are no users or the interval type matches neither
-            // case.
-            countdown = null;
+            // case. One still running, started while the settings dialog was open, is stopped.
+            EndCountdown();
             using( SettingsMgr settings = SettingsMgr.Load() ) {
                 if( settings.Users.Count > 0 ) {
                     switch( settings.IntervalType ) {
@@ -276,6 +276,9 @@ namespace BeldaNex.Services.ESignature {
                 DocumentCleanup docCleanup = new DocumentCleanup( ref jStateList );
 
                 EntryType eType = EntryType.General;
+                // The buttons stay disabled while documents are open, so no sync, sign or second
+                // edit starts during the wait below.
+                EnableButtons( false );
                 foreach( JobState jState in selectedItems ) {
                     string filepath = System.IO.Path.Combine( directory, jState.Filename );
                     if( File.Exists( filepath ) ) {
@@ -313,6 +316,7 @@ namespace BeldaNex.Services.ESignature {
                         BroadcastLogger.Broadcast( string.Format( "The file [ {0} ] cannot be found.", filepath ), eType );
                     } // End if the file does not exist
                 } // End foreach( JobState jState )
+                EnableButtons( true );
             } else {
                 MessageBox.Show( "Please select the jobs you wish to sign.", Text );
             } // End if the selected items are more than 0
@@ -405,6 +409,7 @@ namespace BeldaNex.Services.ESignature {
                 buttonEdit.Enabled = enabled;
                 buttonSign.Enabled = enabled;
                 buttonSync.Enabled = enabled;
+                menuItemSync.Enabled = enabled;
             }
         }
         private void SetIconText( string status ) {
@@ -463,6 +468,7 @@ namespace BeldaNex.Services.ESignature {
             if( jState != null ) {
                 if( jState.Signature == SignatureResult.Signed ) {
                     e.Item.CheckState = CheckState.Indeterminate;
+                    e.Cancel = true;
                 } // End if the job state signature result is set to signed
             } // End if the job state is not null
         } // End ultralistJobList_ItemCheckStateChanging()
@@ -595,14 +601,17 @@ namespace BeldaNex.Services.ESignature {
             Application.Exit();
         }
         /// <summary>
-        /// Settings are edited with the countdown stopped. BeginCountdown then rereads them.
+        /// Settings are edited with the countdown stopped. BeginCountdown then rereads them, once
+        /// the job list is hidden, because the countdown stays stopped while the list is on screen.
         /// </summary>
         private void contextSettings_Click( object sender, EventArgs e ) {
             EndCountdown();
             using( FormSettings settings = new FormSettings() ) {
                 settings.ShowDialog();
             }
-            BeginCountdown();
+            if( !formVisible ) {
+                BeginCountdown();
+            }
         } // End contextSettings_Click()
         /// <summary>
         /// The menu item is disabled while the dialog is open so it cannot be opened twice. The

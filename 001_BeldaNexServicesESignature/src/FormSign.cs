@@ -44,7 +44,7 @@ namespace BeldaNex.Services.ESignature
             user_id = userId;
             this.filepath = filepath;
             comboboxApproval.SelectedIndex = 0;
-            textboxUserId.Text = SignatureSession.UserId;
+            textboxUserId.Text = SignatureSession.UserId == "" ? userId : SignatureSession.UserId;
         }
 
         private void buttonSkip_Click(object sender, EventArgs e)

@@ -187,11 +187,17 @@ namespace BeldaNex.Services.ESignature
                 Files.Decrypt(fullPath, ENC_KEY);
 
                 XmlSerializer xmlSer = new XmlSerializer(typeof(JobStateList));
-                using (FileStream reader = File.OpenRead(fullPath))
+                try
                 {
-                    states = (JobStateList)xmlSer.Deserialize(reader);
+                    using (FileStream reader = File.OpenRead(fullPath))
+                    {
+                        states = (JobStateList)xmlSer.Deserialize(reader);
+                    }
                 }
-                Files.Encrypt(fullPath, ENC_KEY);
+                finally
+                {
+                    Files.Encrypt(fullPath, ENC_KEY);
+                }
             }
             return states;
         }

@@ -3,6 +3,7 @@ namespace BeldaNex.Services.ESignature
     internal class SignatureSession
     {
         static string userId = "";
+        static readonly object sync = new object();
 
         public static string UserId
         {
@@ -11,7 +12,7 @@ namespace BeldaNex.Services.ESignature
 
         public static void SetId(string user_id)
         {
-            lock (userId)
+            lock (sync)
             {
                 userId = user_id;
             }
@@ -19,7 +20,7 @@ namespace BeldaNex.Services.ESignature
 
         public static void Reset()
         {
-            lock (userId)
+            lock (sync)
             {
                 userId = "";
             }

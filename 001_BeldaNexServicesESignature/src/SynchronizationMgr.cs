@@ -136,6 +136,10 @@ namespace BeldaNex.Services.ESignature
                                         //open file and read contents into memory
                                         byte[] bits = File.ReadAllBytes(full_path);
 
+                                        // Encrypted again at once, so a failed upload or the
+                                        // recycled file leaves no plaintext behind.
+                                        Files.Encrypt(full_path, jState.JobId.ToString());
+
                                         //do the post on a document
 
                                         //load values
@@ -145,7 +149,7 @@ namespace BeldaNex.Services.ESignature
                                         //make post
                                         ESignService.UploadJob(user.ObjectId, jobId, approval, bits);
 
-                                        //clear the decrpted file
+                                        //clear the uploaded file
                                         RecycleFile(jState);
 
                                         // Only jobs that were uploaded or rejected are queued for
@@ -182,26 +186,34 @@ namespace BeldaNex.Services.ESignature
                                             //open file and read contents into memory
                                             byte[] bits = File.ReadAllBytes(full_path);
 
+                                            //re-encrypt the file before the post, so a failed one
+                                            //leaves it encrypted
+                                            Files.Encrypt(full_path, jState.JobId.ToString());
+
                                             //do the post on a document
                                             ESignService.UploadJobEdits(user.ObjectId, jState.JobId, bits);
-
-                                            //re-encrypt the file
-                                            Files.Encrypt(full_path, jState.JobId.ToString());
                                         }
                                     }
                                     break;
                             }
                         }
                     }
+                }
+                catch (Exception ex)
+                {
+                    BroadcastLogger.Broadcast(ex, EntryType.Error);
+                }
 
+                try
+                {
                     //cleanup the list
                     foreach (JobState jState in deleteJobs)
                     {
                         currentJobStates.Remove(jState);
                     }
 
-                    // Any exception stops the pass. Jobs already sent are then not removed or
-                    // saved, so they are sent again on the next sync.
+                    // Any exception stops the pass. Jobs already sent are still removed and
+                    // saved, so they are not sent again on the next sync.
                     currentJobStates.Save();
                 }
                 catch (Exception ex)

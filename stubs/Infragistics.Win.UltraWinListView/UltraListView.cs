@@ -69,6 +69,8 @@ namespace Infragistics.Win.UltraWinListView
         }
 
         public UltraListViewItem Item { get { return item; } }
+
+        public bool Cancel = false;
     }
 
     public class UltraListViewColumnBase
@@ -314,7 +316,7 @@ namespace Infragistics.Win.UltraWinListView
 
         /// <summary>
         /// A user's check change is offered to ItemCheckStateChanging first; a handler that sets
-        /// the item to another state keeps that state instead.
+        /// the item to another state keeps that state instead, and one that cancels keeps the old.
         /// </summary>
         private void listView_ItemCheck(object sender, ItemCheckEventArgs e)
         {
@@ -322,9 +324,10 @@ namespace Infragistics.Win.UltraWinListView
                 return;
             UltraListViewItem item = items.Find(delegate(UltraListViewItem i) { return i.Item == listView.Items[e.Index]; });
             item.StateSet = false;
+            ItemCheckStateChangingEventArgs args = new ItemCheckStateChangingEventArgs(item);
             if (ItemCheckStateChanging != null)
-                ItemCheckStateChanging(this, new ItemCheckStateChangingEventArgs(item));
-            if (!item.StateSet)
+                ItemCheckStateChanging(this, args);
+            if (!item.StateSet && !args.Cancel)
                 item.checkState = e.NewValue;
             e.NewValue = item.CheckState == CheckState.Checked ? CheckState.Checked : CheckState.Unchecked;
         }

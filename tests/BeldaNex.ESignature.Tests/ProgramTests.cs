@@ -92,6 +92,7 @@ namespace BeldaNex.ESignature.Tests
             cleanup.Execute(null, signed);
             cleanup.Execute(null, skipped);
             AuthenticationContext.Current = ESignUser.Empty;
+            Assert.False(AuthenticationContext.Exists);
 
             Assert.True(Files.Decrypt(signed, "7") && Files.Decrypt(skipped, "8"));
             Assert.StartsWith("[[protected:7]]Dear patient\n\nThis document (Letter) was approved by Ann Smith on ", File.ReadAllText(signed));
@@ -108,18 +109,25 @@ namespace BeldaNex.ESignature.Tests
             }
             string path = TestFiles.Create(TestFiles.Folder(), "Contract.docx",
                 "Clinic:\n[[bookmark:ESignature1]]\nContractor:\n[[bookmark:ESignature2]]\n");
+            string single = TestFiles.Create(TestFiles.Folder(), "Note.docx", "Clinic:\n[[bookmark:ESignature1]]\n");
             JobStateList jobs = new JobStateList();
             jobs.Add(Job(9, "Contract", SignatureResult.Signed));
+            jobs.Add(Job(10, "Note", SignatureResult.Signed));
             jobs[0].Approval = ApprovalType.ApprovedRevisions;
 
             foreach (ESignUser signer in new[] { ann, bob })
             {
                 AuthenticationContext.Current = signer;
                 new DocumentCleanup(ref jobs).Execute(null, path);
+                new DocumentCleanup(ref jobs).Execute(null, single);
                 Assert.True(Files.IsEncrypted(path));
                 Files.Decrypt(path, "9");
             }
             AuthenticationContext.Current = ESignUser.Empty;
+
+            // The note has no second bookmark, so the second signature fails and the job is no
+            // longer marked as signed.
+            Assert.Equal(new[] { SignatureResult.Signed, SignatureResult.None }, JobStateList.Load().Select(j => j.Signature).ToArray());
 
             string text = File.ReadAllText(path);
             Assert.StartsWith("[[protected:9]]Clinic:\n[[bookmark:ESignature1]]This document (Contract) was approved (with revisions) by Ann Smith on ", text);

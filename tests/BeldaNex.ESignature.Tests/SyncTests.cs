@@ -142,6 +142,21 @@ namespace BeldaNex.ESignature.Tests
         }
 
         [Fact]
+        public void FailedUploadLeavesTheFileEncryptedAndJobsSentBeforeItOutOfTheList()
+        {
+            Synchronize();
+            Record("Service Contract", SignatureResult.Rejected, "Wrong clinic", false);
+            Record("Discharge Letter", SignatureResult.Signed, "", false);
+            string jobs = Path.Combine(data, "jobs.txt");
+            File.WriteAllText(jobs, File.ReadAllText(jobs).Replace("42\tpending\t102", "42\tsigned\t102"));
+
+            Synchronize();
+
+            Assert.True(Files.IsEncrypted(LocalFile("Discharge Letter.doc")));
+            Assert.Equal(new[] { 102, 103 }, JobStateList.Load().Select(j => j.JobId));
+        }
+
+        [Fact]
         public void AuthenticateAnswersWhetherThePasswordMatches()
         {
             Assert.True(ESignService.Authenticate("ann", "ann-pass"));
