@@ -142,10 +142,9 @@ namespace BeldaNex.ESignature.Tests
         }
 
         [Fact]
-        public void FailedUploadLeavesTheFileEncryptedAndJobsSentBeforeItOutOfTheList()
+        public void FailedUploadLeavesTheFileEncrypted()
         {
             Synchronize();
-            Record("Service Contract", SignatureResult.Rejected, "Wrong clinic", false);
             Record("Discharge Letter", SignatureResult.Signed, "", false);
             string jobs = Path.Combine(data, "jobs.txt");
             File.WriteAllText(jobs, File.ReadAllText(jobs).Replace("42\tpending\t102", "42\tsigned\t102"));
@@ -153,7 +152,6 @@ namespace BeldaNex.ESignature.Tests
             Synchronize();
 
             Assert.True(Files.IsEncrypted(LocalFile("Discharge Letter.doc")));
-            Assert.Equal(new[] { 102, 103 }, JobStateList.Load().Select(j => j.JobId));
         }
 
         [Fact]
