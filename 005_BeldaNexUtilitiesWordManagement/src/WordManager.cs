@@ -312,22 +312,17 @@ namespace BeldaNex.Utilities.WordManagement
         {
             if (application != null)
             {
+                // Changes are saved only when the file was opened writable; the same flag goes
+                // to Quit, which runs also when the document failed to open.
+                object save = !openReadOnly;
+
                 if (application.Documents.Count > 0)
                 {
-                    // Changes are saved only when the file was opened writable; the same flag goes
-                    // to Quit.
-                    object save = !openReadOnly;
-
                     if (document != null)
                         document.Close(ref save, ref missingValue, ref missingValue);
+                }
 
-                    application.Quit(ref save, ref missingValue, ref missingValue);
-                }
-                else
-                {
-                    // Word is quit as well when the document failed to open.
-                    application.Quit(ref missingValue, ref missingValue, ref missingValue);
-                }
+                application.Quit(ref save, ref missingValue, ref missingValue);
 
                 // Re-encryption runs after Quit so that Word no longer holds the file.
                 if (encryptionEnabled && !string.IsNullOrEmpty(password))
